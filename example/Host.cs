@@ -13,7 +13,7 @@ public static class Host
     public const float Frame = 1f / 60;
     static string shownScene;
 
-    static void Main()
+    public static void Main()
     {
         Start();
         string line;
