@@ -88,8 +88,10 @@ public class JobTests : Game
         player.transform.position = Tile(GOD.MAP_X + 20, GOD.MAP_Y + 20);
         Host.Wait(0.1f);
         Assert.True(camera.position.x < (float)GOD.MAP_X / GOD.TILES_PER_UNIT - 1);
+        EnemyBehavior hit = Place(spawner.enemyPrefabs[0], player.transform.position).GetComponent<EnemyBehavior>();
+        Host.Wait(Host.Frame);
         Vector3 still = camera.position;
-        CameraFollow.addScreenShake(0.05f, 0.5f, 0.1f, 40f);
+        hit.hurt(1);
         Host.Wait(0.1f);
         Assert.NotEqual(still.x, camera.position.x);
 
@@ -199,10 +201,16 @@ public class JobTests : Game
         Assert.True(WaitFor(() => GOD.ps.health < 10000, 5));
 
         Input.Press(1);
-        Assert.True(WaitFor(() => enemy.state == EnemyBehavior.EnemyState.RECOIL, 5));
+        float stamina = GOD.ps.stamina;
+        Assert.True(WaitFor(() =>
+        {
+            if (enemy.state == EnemyBehavior.EnemyState.RECOIL) return true;
+            stamina = GOD.ps.stamina;
+            return false;
+        }, 5));
         Input.Release(1);
         Assert.Equal(PlayerBehavior.PlayerState.BLOCK, player.state);
-        Assert.True(GOD.ps.stamina < 100 - 15);
+        Assert.True(stamina - GOD.ps.stamina >= 15);
 
         DervishAI dervish = Place(spawner.enemyPrefabs[1], player.transform.position + new Vector3(0, 0.05f, 0)).GetComponent<DervishAI>();
         float health = GOD.ps.health;
@@ -218,7 +226,7 @@ public class JobTests : Game
     }
 
     [Fact]
-    public void BossCastsLungesShowsItsBarAndDropsTheKey()
+    public void BossCastsShowsItsBarAndDropsTheKey()
     {
         Overworld();
         GOD.ps.maxHealth = GOD.ps.health = 10000;
