@@ -14,9 +14,9 @@ public static class Scenes
     {
         SceneManager.Register("Title", Title);
         SceneManager.Register("Overworld", Overworld);
-        SceneManager.Register("StatScreen", () => StatText("Overworld", false));
-        SceneManager.Register("GameOver", () => StatText("Overworld", true));
-        SceneManager.Register("GameEnd", () => StatText("Overworld", true));
+        SceneManager.Register("StatScreen", () => StatText(false));
+        SceneManager.Register("GameOver", () => StatText(true));
+        SceneManager.Register("GameEnd", () => StatText(true));
     }
 
     static GameObject Make(string name, bool prefab = false, string sprite = null)
@@ -131,11 +131,10 @@ public static class Scenes
         return bar.AddComponent<T>();
     }
 
-    static void StatText(string world, bool resetStats)
+    /// <summary>The stats' text, and a LoadLevel on to its default world, the Overworld.</summary>
+    static void StatText(bool resetStats)
     {
         Make("Stats").AddComponent<Text>().gameObject.AddComponent<DisplayStats>();
-        LoadLevel load = Make("Next").AddComponent<LoadLevel>();
-        load.world = world;
-        load.resetStats = resetStats;
+        Make("Next").AddComponent<LoadLevel>().resetStats = resetStats;
     }
 }

@@ -37,16 +37,16 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray())
                 foreach (Component c in go.components.ToArray())
-                    if (go.activeSelf && !go.destroyed && c is MonoBehaviour b && b.enabled) yield return b;
+                    if (go.activeSelf && c is MonoBehaviour b && b.enabled) yield return b;
         }
 
         /// <summary>Destroys all but the kept objects, builds the named scene and wakes it.</summary>
         public static void Load(string name)
         {
-            if (!SceneManager.scenes.ContainsKey(name)) throw new ArgumentException("no scene named " + name);
+            Action build = SceneManager.Builder(name);
             foreach (GameObject go in objects.Where(o => !o.persistent).ToArray()) go.Remove();
             scene = name;
-            SceneManager.scenes[name]();
+            build();
             Wake();
             flush();
         }
@@ -121,7 +121,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static string pending;
 
         /// <summary>The host registers a builder that makes the scene's objects.</summary>
@@ -130,8 +130,15 @@ namespace UnityEngine.SceneManagement
         /// <summary>The scene is loaded at the end of the frame.</summary>
         public static void LoadScene(string name)
         {
-            if (!scenes.ContainsKey(name)) throw new ArgumentException("no scene named " + name);
+            Builder(name);
             pending = name;
+        }
+
+        /// <summary>The builder registered under the name; a name with no scene is an error.</summary>
+        internal static Action Builder(string name)
+        {
+            if (!scenes.TryGetValue(name, out Action build)) throw new ArgumentException("no scene named " + name);
+            return build;
         }
     }
 }

@@ -44,8 +44,8 @@ namespace UnityEngine
 
         static IEnumerable<CircleCollider2D> colliders()
         {
-            foreach (GameObject go in Engine.objects.ToArray())
-                foreach (Component c in go.components.ToArray())
+            foreach (GameObject go in Engine.objects)
+                foreach (Component c in go.components)
                     if (go.activeSelf && c is CircleCollider2D circle && circle.enabled) yield return circle;
         }
 
