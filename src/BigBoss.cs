@@ -123,7 +123,8 @@ public class BigBoss : EnemyBehavior {
         if (health < 0) health = 0;
         GOD.bossHealth = health;
         Vector3 npos = transform.position;
-        Vector3 ppos = player.transform.position;
+        // Until runStates finds the player, the boss stands as if the player were below it.
+        Vector3 ppos = player != null ? player.transform.position : npos;
         // Boss depth depends on whether the player is above or below it, so they overlap in the
         // right order; a dead boss moves to 35.
         if (ppos.y > transform.position.y)

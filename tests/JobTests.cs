@@ -231,7 +231,12 @@ public class JobTests : Game
         Overworld();
         GOD.ps.maxHealth = GOD.ps.health = 10000;
         GOD.ps.floor = spawner.bossFloor;
-        BigBoss boss = Place(spawner.bossPrefab, player.transform.position + new Vector3(0.3f, 0, 0)).GetComponent<BigBoss>();
+        // A boss that starts before the player is there finds it once it comes.
+        GameObject hero = player.gameObject;
+        hero.SetActive(false);
+        BigBoss boss = Place(spawner.bossPrefab, hero.transform.position + new Vector3(0.3f, 0, 0)).GetComponent<BigBoss>();
+        Host.Wait(0.1f);
+        hero.SetActive(true);
         Assert.True(WaitFor(() => all<EnergyBall>().Length > 0, 20));
         Assert.Equal(8, all<EnergyBall>().Length);
 
