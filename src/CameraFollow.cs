@@ -25,16 +25,16 @@ public class CameraFollow : MonoBehaviour {
         instance = this;
         Vector3 start = transform.position;
         // Tile coordinates to world units: 5 tiles / 8 per unit = 0.625.
-        start.x = (float)GOD.START_X / (float)GOD.TILES_PER_UNIT;
-        start.y = (float)GOD.START_Y / (float)GOD.TILES_PER_UNIT;
+        start.x = (float)GOD.START_X / GOD.TILES_PER_UNIT;
+        start.y = (float)GOD.START_Y / GOD.TILES_PER_UNIT;
         transform.position = start;
     }
 
 	// Update is called once per frame
 	void Update () {
         Vector3 targ = target.position;
-        float xmin = 0, xmax = (float)GOD.MAP_X / (float)GOD.TILES_PER_UNIT;
-        float ymin = 0, ymax = (float)GOD.MAP_Y / (float)GOD.TILES_PER_UNIT;
+        float xmin = 0, xmax = (float)GOD.MAP_X / GOD.TILES_PER_UNIT;
+        float ymin = 0, ymax = (float)GOD.MAP_Y / GOD.TILES_PER_UNIT;
         // Half a tile: 1/16 unit with 8 tiles per unit.
         float shift = 1.0f/(GOD.TILES_PER_UNIT*2);
         xmin += ScreenScale.SCREEN_BOUNDS.x; ymin += ScreenScale.SCREEN_BOUNDS.y;

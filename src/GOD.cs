@@ -42,12 +42,12 @@ public class GOD : MonoBehaviour {
         pos.x += direction.x * 0.1f;
         pos.y += direction.y * 0.1f;
         pos.z = 23;
-        GameObject eb = Instantiate(INSTANCE.eball, pos, loc.rotation) as GameObject;
+        GameObject eb = Instantiate(INSTANCE.eball, pos, loc.rotation);
         if (eb)
         {
             Rigidbody2D eball = eb.GetComponent<Rigidbody2D>();
             // A unit direction gives 0.3 units per second.
-            eball.velocity = direction = direction * 0.3f;
+            eball.velocity = direction * 0.3f;
         }
         else Debug.Log("WHY");
     }
@@ -98,7 +98,7 @@ public class GOD : MonoBehaviour {
     {
         if (!INSTANCE) return;
         if (INSTANCE.lootTable.Length < 1) return;
-        GameObject loot = Instantiate(INSTANCE.lootTable[Random.Range(0, INSTANCE.lootTable.Length)], position, INSTANCE.transform.rotation) as GameObject;
+        Instantiate(INSTANCE.lootTable[Random.Range(0, INSTANCE.lootTable.Length)], position, INSTANCE.transform.rotation);
     }
 
     public static void spawnKeyLoot(int id, Vector3 position)
@@ -106,7 +106,7 @@ public class GOD : MonoBehaviour {
         if (!INSTANCE) return;
         if (INSTANCE.keyItems.Length < 1) return;
         // id must be a valid index into keyItems.
-        GameObject loot = Instantiate(INSTANCE.keyItems[id], position, INSTANCE.transform.rotation) as GameObject;
+        Instantiate(INSTANCE.keyItems[id], position, INSTANCE.transform.rotation);
     }
 
     public static void GAME_OVER()

@@ -36,7 +36,7 @@ public class ScreenScale : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		PIXEL_SCALE = (int)(Screen.height / (2 * GOD.HALF_HEIGHT)) + 1;
+		PIXEL_SCALE = Screen.height / (2 * GOD.HALF_HEIGHT) + 1;
 		if (PIXEL_SCALE < 1) {
 			PIXEL_SCALE = 1;
 		}

@@ -31,8 +31,7 @@ public class TileSpawner : MonoBehaviour {
 
 	Vector2 getPlayerTiles() {
 		Vector2 result = Vector2.zero;
-		Vector3 location = target.position;
-		result.x = (int)Mathf.Round(location.x * GOD.TILES_PER_UNIT);
+		result.x = (int)Mathf.Round(target.position.x * GOD.TILES_PER_UNIT);
 		result.y = (int)Mathf.Round(target.position.y * GOD.TILES_PER_UNIT);
 		return result;
 	}
@@ -67,7 +66,7 @@ public class TileSpawner : MonoBehaviour {
 						new Vector3(cur_x * size, 
 						cur_y * size, 
 						transform.position.z), 
-						transform.rotation) as GameObject);
+						transform.rotation));
 				}
 			}
 		}
@@ -97,7 +96,7 @@ public class TileSpawner : MonoBehaviour {
 						new Vector3(cur_x * size, 
 						cur_y * size, 
 						transform.position.z), 
-						transform.rotation) as GameObject);
+						transform.rotation));
 						}
 				}
 			}
@@ -125,8 +124,8 @@ public class TileSpawner : MonoBehaviour {
 	void Update () {
 		//pressing q hides the tile under the mouse
 		if(Input.GetKeyDown(KeyCode.Q)) {
-			int x = (int)Mathf.Round(ScreenScale.WORLD_MOUSE.x * (GOD.HALF_HEIGHT / 16));
-			int y = (int)Mathf.Round(ScreenScale.WORLD_MOUSE.y * (GOD.HALF_HEIGHT / 16));
+			int x = (int)Mathf.Round(ScreenScale.WORLD_MOUSE.x * GOD.TILES_PER_UNIT);
+			int y = (int)Mathf.Round(ScreenScale.WORLD_MOUSE.y * GOD.TILES_PER_UNIT);
 			KeyValuePair<int,int> key = new KeyValuePair<int, int>(x, y);
 			// The hidden tile stays in the dictionary, so addTiles won't recreate it until it is
 			// removed and reloaded.
