@@ -33,13 +33,13 @@ public class Selector : MonoBehaviour {
 			if(colls.Length > 0 && Input.GetMouseButtonDown(0)) {
 				foreach(Collider2D c in colls) {
 					//check if t is pressing on an enemy
-					EnemyBehavior get = c.gameObject.GetComponent<EnemyBehavior>();
+					EnemyBehavior enemy = c.gameObject.GetComponent<EnemyBehavior>();
 
 					//Select the enemy as a target
-					if(get) {
+					if(enemy) {
 						// The loop does not stop, so the last enemy among the overlaps becomes the
 						// target.
-						player.target = get.transform;
+						player.target = enemy.transform;
 						done = true;
 						active = false;
 						//play animation
